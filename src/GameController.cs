@@ -102,7 +102,7 @@ public class GameController : MonoBehaviour
         start = true;
         StartCoroutine(Show());
         StartCoroutine(StartLevel());
-        adLoadergo.bannerView.Destroy();
+        adLoadergo.bannerView?.Destroy();
     }
 
     IEnumerator Show()
@@ -115,7 +115,7 @@ public class GameController : MonoBehaviour
         // The scene reloads 3 s after StartGame.
         yield return new WaitForSeconds(3f);
 
-        adLoadergo.bannerView.Destroy();
+        adLoadergo.bannerView?.Destroy();
         SceneManager.LoadScene("GameScene");
 
     }

@@ -47,7 +47,7 @@ public class HatScript : MonoBehaviour
         {
             transform.position += Vector3.down * scrollSpeed * Time.deltaTime;
             transform.Rotate(Vector3.forward * Random.Range(-500f, 500f) * Time.deltaTime);
-            rotZ = Mathf.Clamp(transform.localEulerAngles.z, -10, 10);
+            rotZ = Mathf.Clamp((transform.localEulerAngles.z + 180) % 360 - 180, -10, 10);
             transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, rotZ);
 
         }

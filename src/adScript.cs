@@ -21,7 +21,7 @@ public class adScript : MonoBehaviour {
         gm = FindObjectOfType<GameController>();
         this.rewardBasedVideoAd = RewardBasedVideoAd.Instance;
         // Handlers are attached once here to the SDK's shared instance, so running Start again
-        // would make each event fire twice.
+        // would make each event fire twice. OnDestroy takes them off when the scene goes.
         this.rewardBasedVideoAd.OnAdLoaded += HandleOnAdLoaded;
         this.rewardBasedVideoAd.OnAdFailedToLoad += HandleOnAdFailedToLoad;
         this.rewardBasedVideoAd.OnAdOpening += HandleOnAdOpening;
@@ -30,6 +30,20 @@ public class adScript : MonoBehaviour {
         this.rewardBasedVideoAd.OnAdClosed += HandleOnAdClosed;
         this.rewardBasedVideoAd.OnAdLeavingApplication += HandleOnAdLeavingApplication;
 
+    }
+
+    /// <summary>
+    /// The SDK's instance outlives the scene, so this object's handlers go with it.
+    /// </summary>
+    void OnDestroy()
+    {
+        this.rewardBasedVideoAd.OnAdLoaded -= HandleOnAdLoaded;
+        this.rewardBasedVideoAd.OnAdFailedToLoad -= HandleOnAdFailedToLoad;
+        this.rewardBasedVideoAd.OnAdOpening -= HandleOnAdOpening;
+        this.rewardBasedVideoAd.OnAdStarted -= HandleOnAdStarted;
+        this.rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
+        this.rewardBasedVideoAd.OnAdClosed -= HandleOnAdClosed;
+        this.rewardBasedVideoAd.OnAdLeavingApplication -= HandleOnAdLeavingApplication;
     }
 
     public void RequestBanner()

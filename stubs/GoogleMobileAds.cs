@@ -8,9 +8,11 @@ namespace GoogleMobileAds.Api;
 public static class MobileAds
 {
     /// <summary>
-    /// Starts the SDK afresh, with a new shared rewarded video.
+    /// The SDK keeps one shared rewarded video for the life of the app.
     /// </summary>
-    public static void Initialize(string appId) => RewardBasedVideoAd.Instance = new RewardBasedVideoAd();
+    public static void Initialize(string appId)
+    {
+    }
 }
 
 public class AdRequest
@@ -50,7 +52,7 @@ public class Reward : EventArgs
 
 public class RewardBasedVideoAd
 {
-    public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
+    public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
     public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
     public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
     public event EventHandler<Reward> OnAdRewarded;
@@ -77,15 +79,13 @@ public class RewardBasedVideoAd
     }
 
     /// <summary>
-    /// Each event on a frame of its own, while this is still the SDK's instance.
+    /// Each event on a frame of its own.
     /// </summary>
     void Later(params Action[] events)
     {
         if (events.Length > 0)
             Engine.later.Add(() =>
             {
-                if (this != Instance)
-                    return;
                 events[0]();
                 Later(events[1..]);
             });

@@ -221,12 +221,15 @@ public static class Engine
     }
 
     /// <summary>
-    /// Every object of the scene goes and the scene registered under the name is built.
+    /// Every object of the scene goes and the scene registered under the name is built. Loaded
+    /// between frames, it is a new start of the app, with no plug-in answer pending.
     /// </summary>
     public static void Load(string name)
     {
+        if (!framing)
+            later.Clear();
         sceneToLoad = null;
-        objects.Clear();
+        objects.ToList().ForEach(Remove);
         routines.Clear();
         touching.Clear();
         Scenes[name]();
@@ -262,9 +265,9 @@ public static class Engine
         foreach (var obj in doomed.ToList())
             Remove(obj);
         doomed.Clear();
-        framing = false;
         if (sceneToLoad != null)
             Load(sceneToLoad);
+        framing = false;
     }
 
     internal static List<GameObject> Active() => objects.Where(o => o.activeSelf).ToList();
@@ -315,11 +318,14 @@ public static class Engine
     }
 
     /// <summary>
-    /// Takes the object and its children out; their routines end with them.
+    /// Takes the object and its children out, with OnDestroy; their routines end with them.
     /// </summary>
     internal static void Remove(GameObject obj)
     {
-        objects.Remove(obj);
+        if (!objects.Remove(obj))
+            return;
+        foreach (var behaviour in obj.components.OfType<MonoBehaviour>().Where(b => b.started))
+            Send(behaviour, "OnDestroy");
         foreach (var child in obj.transform.children.ToList())
             Remove(child.gameObject);
         obj.transform.parent = null;

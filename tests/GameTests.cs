@@ -154,6 +154,12 @@ public class GameTests
     [Fact]
     public void StartGamePlaysTheAnimationThenAFreshScene()
     {
+        // On first launch no banner has been requested yet.
+        game.StartGame();
+        GameScene.Run(3.1f);
+        Assert.NotSame(game, Find<GameController>());
+
+        Fresh();
         GameOver();
         var banner = game.adLoadergo.bannerView;
         game.StartGame();
@@ -176,6 +182,11 @@ public class GameTests
     [Fact]
     public void RewardedVideoCarriesTheScoreIntoANewRound()
     {
+        // A round started on first launch: the SDK outlives that scene and its adScript.
+        game.StartGame();
+        GameScene.Run(3.1f);
+        player = Find<PlayerScript>();
+        game = Find<GameController>();
         GameOver();
         game.adLoadergo.showbutton();
         Assert.Equal(0, Time.timeScale);
