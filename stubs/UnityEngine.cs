@@ -230,7 +230,6 @@ public static class Engine
             later.Clear();
         sceneToLoad = null;
         objects.ToList().ForEach(Remove);
-        routines.Clear();
         touching.Clear();
         Scenes[name]();
     }
