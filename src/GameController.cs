@@ -53,8 +53,8 @@ public class GameController : MonoBehaviour
             else
             {
                 start = false;
-                text.gameObject.SetActive(false);
-                kid.gameObject.SetActive(false);
+                text.SetActive(false);
+                kid.SetActive(false);
 
             }
             text.transform.position += new Vector3(0, 0.1f, 0);
@@ -76,8 +76,8 @@ public class GameController : MonoBehaviour
     public void GameOver()
     {
         adLoadergo.RequestBanner();
-        aliveUI.gameObject.SetActive(false);
-        deadUI.gameObject.SetActive(true);
+        aliveUI.SetActive(false);
+        deadUI.SetActive(true);
         gameObject.GetComponent<AudioSource>().Stop();
         // Only a new best is reported to the leaderboard and saved.
         if (PlayerPrefs.GetInt("Score") < player.score)
@@ -108,7 +108,7 @@ public class GameController : MonoBehaviour
     IEnumerator Show()
     {
         yield return new WaitForSeconds(0.5f);
-        smallKid.gameObject.SetActive(true);
+        smallKid.SetActive(true);
     }
     IEnumerator StartLevel()
     {

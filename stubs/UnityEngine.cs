@@ -130,7 +130,6 @@ public class GameObject : Object
         Engine.objects.Add(this);
     }
 
-    public GameObject gameObject => this;
     public void SetActive(bool value) => activeSelf = value;
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
