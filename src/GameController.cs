@@ -61,7 +61,7 @@ public class GameController : MonoBehaviour
             // One of each hat prefab is spawned every frame while start is true.
             for (int i = 0; i < hat.Length; i++)
             {
-                Instantiate(hat[i], new Vector3(spawn.position.x, spawn.position.y, spawn.position.z), Quaternion.identity);
+                Instantiate(hat[i], spawn.position, Quaternion.identity);
             }
         }
     }

@@ -15,7 +15,7 @@ public class GetBestScore : MonoBehaviour {
         // Pads the best score with leading zeros to seven digits, e.g. 42 → "0000042". Seven or
         // more digits show as is, and zero or negative shows "0000000".
         if (PlayerPrefs.GetInt("Score") > 999999)
-            score.text = string.Empty+ PlayerPrefs.GetInt("Score").ToString();
+            score.text = PlayerPrefs.GetInt("Score").ToString();
         else if(PlayerPrefs.GetInt("Score") > 99999)
             score.text = "0"+PlayerPrefs.GetInt("Score").ToString();
         else if (PlayerPrefs.GetInt("Score") > 9999)
