@@ -33,7 +33,7 @@ public class HatScript : MonoBehaviour
             if (multiplier > 0)
             {
                 transform.parent = null;
-                SpawText();
+                SpawnText();
                 multiplier--;
             }
             else
@@ -91,7 +91,7 @@ public class HatScript : MonoBehaviour
             }
         }
     }
-    void SpawText()
+    void SpawnText()
     {
         pos = new Vector3(Random.Range(gameObject.transform.position.x - 0.4f, gameObject.transform.position.x + 0.4f), gameObject.transform.position.y - Random.Range(0.3f, 0.7f), gameObject.transform.position.z);
 
