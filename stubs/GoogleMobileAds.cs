@@ -7,9 +7,6 @@ namespace GoogleMobileAds.Api;
 
 public static class MobileAds
 {
-    /// <summary>
-    /// The SDK keeps one shared rewarded video for the life of the app.
-    /// </summary>
     public static void Initialize(string appId)
     {
     }
@@ -52,6 +49,9 @@ public class Reward : EventArgs
 
 public class RewardBasedVideoAd
 {
+    /// <summary>
+    /// The SDK keeps one shared rewarded video for the life of the app.
+    /// </summary>
     public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
     public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
     public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
